@@ -24,7 +24,7 @@ public static class AchievementsController {
 			return;
 				}
 
-		SA_Singleton<GooglePlayManager>.instance.showAchievementsUI ();
+		SA_Singleton<GooglePlayManager>.instance.ShowAchievementsUI ();
 	}
 
 	static void UnlockAchivementByID(string id)

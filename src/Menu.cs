@@ -24,6 +24,10 @@ public class Menu : MonoBehaviour
             myMusic.Play();
         // Google Play login is requested every time the menu starts.
         TorritiaNativeAndroidPlugin.LoginGooglePlay();
+        if (!GetAudioState())
+        {
+            SoundChange(false);
+        }
     }
 
     // Update is called once per frame
