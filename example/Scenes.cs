@@ -120,7 +120,7 @@ public static class Scenes
         for (int i = 0; i < 6; i++)
         {
             GameObject card = Obj("Card" + i, avatars);
-            items.Add(Add<SelectItem>(card, ("index", i), ("selectBtn", Button("SelectBtn" + i, card, card, "SelectBtn", 0, -2).transform),
+            items.Add(Add<SelectItem>(card, ("index", i), ("selectBtn", Button("SelectBtn" + i, card, card, "SelectBtn", 0, -2, false).transform),
                 ("selectedBtn", Text("SelectedBtn" + i, card, "Selected", 0, -2).transform), ("lockBtn", Text("Lock" + i, card, "Locked", 0, 0).transform),
                 ("requirementTxt", Text("Requirement" + i, card, requirements[i], 0, -2.5f).transform),
                 ("stateCondistionTxt", Text("Condition" + i, card, "", 0, -3)), ("avatar", Heroes(card, i))));

@@ -59,4 +59,61 @@ public class MenuTests
         Games(1, 201);
         Assert.True(PlayerAvatarController.GetStateAvatar(5));
     }
+
+    [Fact]
+    public void SoundTurnedOffInTheMenuIsOffAtTheNextStart()
+    {
+        Scenes.Start();
+        Scenes.Wait(4);
+        Scenes.Click("SoundOnBtn");
+        Application.LoadLevel("menu");
+        Scenes.Wait(0.1f);
+        string show = Scenes.Show();
+        Assert.Contains("SoundOffBtn", show);
+        Assert.DoesNotContain("SoundOnBtn", show);
+        Assert.Equal(-1000f, GameObject.Find("Listener").transform.localPosition.y);
+    }
+
+    [Fact]
+    public void AvatarCardsSlideAndStopAtTheFirst()
+    {
+        Scenes.Start();
+        Scenes.Wait(4);
+        Transform card0 = GameObject.Find("Card0").transform, card1 = GameObject.Find("Card1").transform;
+        Scenes.Click("LeftBtn");
+        Scenes.Wait(1);
+        Assert.Equal(0f, card0.position.x);
+        Scenes.Click("RightBtn");
+        Scenes.Wait(0.3f);
+        Assert.InRange(card0.position.x, -2.9f, -0.1f);
+        Scenes.Wait(0.5f);
+        Assert.Equal(-3f, card0.position.x, 3);
+        Assert.Equal(0f, card1.position.x, 3);
+        Assert.Equal(0.7f, card0.localScale.x, 3);
+        Scenes.Click("LeftBtn");
+        Scenes.Wait(0.8f);
+        Assert.Equal(0f, card0.position.x, 3);
+        Assert.Equal(3f, card1.position.x, 3);
+    }
+
+    [Fact]
+    public void AnUnlockedCardIsSelectedForTheNextGameAndALockedOneShowsItsProgress()
+    {
+        Scenes.Start();
+        PlayerPrefs.SetInt("HighScore", 12);
+        Scenes.Wait(4);
+        string show = Scenes.Show();
+        Assert.Contains("Condition2: \"(0/10)\"", show);
+        Assert.DoesNotContain("SelectBtn2", show);
+        Assert.Contains("SelectedBtn0", show);
+        Scenes.Click("SelectBtn1");
+        show = Scenes.Show();
+        Assert.Equal(1, GameStatesSave.GetAvatarIndex());
+        Assert.Contains("SelectedBtn1", show);
+        Assert.Contains("SelectBtn0", show);
+        Assert.DoesNotContain("SelectedBtn0", show);
+        Scenes.Click("PlayBtn");
+        Scenes.Wait(0.5f);
+        Assert.Equal(new[] { false, true }, PlayerController.instance.myAvatar.avatarObjs.Take(2).Select(o => o.activeSelf));
+    }
 }

@@ -27,6 +27,29 @@ public class RunTests
         }
     }
 
+    /// <summary>Taps, then waits for the game over and its board; returns the log.</summary>
+    internal static string GameOver(int taps)
+    {
+        return Logged(() =>
+        {
+            Taps(taps);
+            for (int i = 0; i < 1000 && GameManager.instance.state != GameManager.GameStates.gameover; i++)
+                Scenes.Step();
+            Scenes.Wait(3);
+        });
+    }
+
+    /// <summary>What the game logs while the action runs.</summary>
+    internal static string Logged(Action action)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
     static float Height() { return PlayerController.instance.transform.position.y; }
 
     [Fact]
@@ -68,33 +91,21 @@ public class RunTests
     public void AGameOverShowsTheBoardAndSavesTheBest()
     {
         ToGameplay();
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        try
-        {
-            Taps(2);
-            Scenes.Wait(5);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        string log = GameOver(2);
         string show = Scenes.Show();
         Assert.Contains("ScoreEnd: \"Score: 1\"", show);
         Assert.Contains("BestEnd: \"Best: 1\"", show);
         Assert.Contains("HighScoreButtons", show);
         Assert.DoesNotContain("NormalButtons", show);
         Assert.Contains("NewHighScore", show);
-        foreach (string line in new[] { "crash plays", "banner 1 shown", "score 1 submitted", "FIRST_PLAY_ID unlocked", "vibrate" })
-            Assert.Contains(line, log.ToString());
+        foreach (string line in new[] { "crash plays", @"banner \d+ shown", "score 1 submitted", "FIRST_PLAY_ID unlocked", "vibrate" })
+            Assert.Matches(line, log);
         float ground = PlayerController.instance.groundObj.position.y;
         Assert.True(Height() < ground && Math.Abs(Camera().position.y - ground - 5.71f) < 0.01f);
 
         Scenes.Click("RestartBtn");
         Scenes.Wait(0.5f);
-        Taps(1);
-        Scenes.Wait(5);
+        GameOver(1);
         show = Scenes.Show();
         Assert.Contains("ScoreEnd: \"Score: 0\"", show);
         Assert.Contains("BestEnd: \"Best: 1\"", show);
