@@ -14,6 +14,11 @@ public class ButtonTests
         Assert.Contains("app 'facebook.katana'", log);
         Assert.Contains("BigHeroUpShareFB/ShareFB/BigHeroUpShare ShareFB", AndroidGoogleAnalytics.instance.events);
         Assert.Equal(1, GameStatesSave.GetTimeShareFaceBook());
+        log = RunTests.Logged(() =>
+        {
+            for (int i = 0; i < 9; i++) { Scenes.Wait(0.25f); Scenes.Click("FacebookBtn"); }
+        });
+        Assert.Single(log.Split('\n'), line => line.Contains("SHARE_10_TIMES_ID unlocked"));
     }
 
     [Fact]

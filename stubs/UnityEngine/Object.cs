@@ -36,9 +36,10 @@ namespace UnityEngine
             return original is GameObject ? (T)(Object)clone : (T)(Object)clone.components[source.components.IndexOf((Component)(Object)original)];
         }
 
+        /// <summary>Only objects are destroyed here, at the end of the frame, with their children.</summary>
         public static void Destroy(Object obj)
         {
-            EngineHost.destroys.Add(obj as GameObject ?? ((Component)obj).gameObject);
+            EngineHost.destroys.Add((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object obj)
