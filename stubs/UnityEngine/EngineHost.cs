@@ -24,8 +24,10 @@ namespace UnityEngine
         static bool loading;
         static int frameCount;
 
-        /// <summary>The scene's objects that are not destroyed, templates left out.</summary>
-        public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed); } }
+        /// <summary>The scene's objects, templates left out; a destroyed object leaves the list.</summary>
+        public static IEnumerable<GameObject> Objects { get { return objects; } }
+
+        static IEnumerable<GameObject> Active() { return objects.Where(o => o.activeInHierarchy); }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
@@ -61,7 +63,7 @@ namespace UnityEngine
                 if (b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start"); }
             foreach (string message in new[] { "Update", "OnGUI" })
                 foreach (MonoBehaviour b in Behaviours().Where(b => b.started))
-                    if (b.gameObject.activeInHierarchy && !b.gameObject.destroyed) Call(b, message);
+                    if (b.gameObject.activeInHierarchy) Call(b, message);
             Physics();
             foreach (Pending p in invokes.Where(p => p.due <= Time.time + 0.0001f).OrderBy(p => p.due).ToList())
             {
@@ -78,8 +80,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Behaviours()
         {
-            return objects.Where(o => !o.destroyed && o.activeInHierarchy)
-                .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken).ToList();
+            return Active().SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.awoken).ToList();
         }
 
         static void Load()
@@ -105,7 +106,7 @@ namespace UnityEngine
 
         internal static void AwakeActive(GameObject go)
         {
-            if (loading || go.template || go.destroyed || go.transform == null || !go.activeInHierarchy)
+            if (loading || go.template || go.destroyed || !go.activeInHierarchy)
                 return;
             foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().Where(b => !b.awoken).ToList())
             {
@@ -176,15 +177,13 @@ namespace UnityEngine
 
         static void Physics()
         {
-            List<Rigidbody2D> bodies = objects.Where(o => !o.destroyed && o.activeInHierarchy)
-                .Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
+            List<Rigidbody2D> bodies = Active().Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList();
             foreach (Rigidbody2D body in bodies.Where(b => !b.isKinematic))
             {
                 body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
                 body.transform.position += new Vector3(body.velocity.x, body.velocity.y, 0) * Time.deltaTime;
             }
-            List<Collider2D> colliders = objects.Where(o => !o.destroyed && o.activeInHierarchy)
-                .Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
+            List<Collider2D> colliders = Active().Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
             foreach (Rigidbody2D body in bodies)
             {
                 Collider2D own = body.GetComponent<Collider2D>();

@@ -92,7 +92,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            return EngineHost.objects.FirstOrDefault(o => o.name == name && !o.destroyed && o.activeInHierarchy);
+            return EngineHost.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
         }
 
         public void SendMessage(string methodName, object value = null)
