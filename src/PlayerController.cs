@@ -256,6 +256,9 @@ public class PlayerController : MonoBehaviour {
 
 	void ActiveShield_bubble()
 	{
+		// A new shield restarts the timer: the earlier one's countdown and flicker stop here.
+		StopAllCoroutines();
+		isShieldBeginStoped = false;
 		shield_bubble.gameObject.SetActive(true);
 		isShield_bubble = true;
 

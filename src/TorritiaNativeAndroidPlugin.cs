@@ -189,9 +189,9 @@ public class TorritiaNativeAndroidPlugin : MonoBehaviour {
 		
 		int i = Random.Range(1, 100);
 		
-		if( i < 50 )
+		if( i < 40 )
 			g = GoogleGender.Female;
-		else if( i < 40 )
+		else if( i < 50 )
 			g = GoogleGender.Male;
 		
 		return g;
@@ -298,6 +298,9 @@ public class TorritiaNativeAndroidPlugin : MonoBehaviour {
 
 	public void TakeScreenShoot()
 	{
+		if (screenShoot != null)
+			Destroy (screenShoot);
+
 		screenShoot = ScreenShoot ();
 		
 		isTakedScreenShoot = true;

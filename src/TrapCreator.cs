@@ -100,8 +100,7 @@ public class TrapCreator : MonoBehaviour {
 		if (bubleObjs.Length <= 0)
 			return;
 		
-		// The index is 0–3, so bubleObjs needs at least four entries.
-		int index = Random.Range (0, 4);
+		int index = Random.Range (0, bubleObjs.Length);
 		
 		Transform newBuble = Instantiate (bubleObjs [index]) as Transform;
 		

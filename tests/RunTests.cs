@@ -148,6 +148,19 @@ public class RunTests
     }
 
     [Fact]
+    public void ASecondShieldRestartsTheTimer()
+    {
+        ToGameplay();
+        TrapCreator.instance.CreateShieldBubble(0.2f);
+        Scenes.Touch();
+        Scenes.Wait(5);
+        GameObject.Find("shield_bubble(Clone)").transform.position = PlayerController.instance.transform.position;
+        Scenes.Wait(3.1f);
+        Assert.True(PlayerController.instance.playerRigidbody.velocity.y > 23.5f);
+        Assert.True(PlayerController.instance.shield_bubble.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void GameOverHappensOnce()
     {
         ToGameplay();

@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class EngineHost
     {
         internal class Pending { public MonoBehaviour owner; public string method; public float due; }
-        class Routine { public GameObject owner; public IEnumerator body; public float wakeAt; public int startFrame; }
+        class Routine { public GameObject owner; public MonoBehaviour starter; public IEnumerator body; public float wakeAt; public int startFrame; }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<GameObject> destroys = new List<GameObject>();
@@ -146,23 +146,25 @@ namespace UnityEngine
             object result;
             try { result = method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { value }); }
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
-            if (result is IEnumerator routine) StartCoroutine(target.gameObject, routine);
+            if (result is IEnumerator routine) StartCoroutine(target.gameObject, routine, target);
             return true;
         }
 
         /// <summary>Runs a coroutine owned by an object: it stops when the object is destroyed or inactive.</summary>
-        public static object StartCoroutine(GameObject owner, IEnumerator body)
+        public static object StartCoroutine(GameObject owner, IEnumerator body, MonoBehaviour starter = null)
         {
             if (!owner.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Routine routine = new Routine { owner = owner, body = body, startFrame = frameCount };
+            Routine routine = new Routine { owner = owner, starter = starter, body = body, startFrame = frameCount };
             routines.Add(routine);
             Step(routine);
             return routine;
         }
+
+        internal static void StopCoroutines(MonoBehaviour starter) { routines.RemoveAll(r => ReferenceEquals(r.starter, starter)); }
 
         static void Step(Routine r)
         {

@@ -36,10 +36,11 @@ namespace UnityEngine
             return original is GameObject ? (T)(Object)clone : (T)(Object)clone.components[source.components.IndexOf((Component)(Object)original)];
         }
 
-        /// <summary>Only objects are destroyed here, at the end of the frame, with their children.</summary>
+        /// <summary>Objects go at the end of the frame, with their children; an asset such as a
+        /// texture holds nothing here to release.</summary>
         public static void Destroy(Object obj)
         {
-            EngineHost.destroys.Add((GameObject)obj);
+            if (obj is GameObject go) EngineHost.destroys.Add(go);
         }
 
         public static void DontDestroyOnLoad(Object obj)
@@ -128,8 +129,10 @@ namespace UnityEngine
 
         public object StartCoroutine(IEnumerator routine)
         {
-            return EngineHost.StartCoroutine(gameObject, routine);
+            return EngineHost.StartCoroutine(gameObject, routine, this);
         }
+
+        public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
     }
 
     public class Transform : Component
