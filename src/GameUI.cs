@@ -31,7 +31,7 @@ public class GameUI : MonoBehaviour
     /// </summary>
     float timeLastUpdate = 2;
 
-    string url = ("https://play.google.com/store/apps/details?id=me.selnoria.bigheroup");
+    string url = "https://play.google.com/store/apps/details?id=me.selnoria.bigheroup";
 
     [SerializeField]
     public CameraController CameraController;

@@ -81,7 +81,7 @@ public class PlayerController : MonoBehaviour {
 
 		int index = Random.Range (0, bubleObjs.Length);
 
-		Transform newBuble = Instantiate (bubleObjs [index]) as Transform;
+		Transform newBuble = Instantiate (bubleObjs [index]);
 
 		newBuble.position = positionCreateBubble.position;
 	}

@@ -53,7 +53,7 @@ public class TrapCreator : MonoBehaviour {
 	{
 		int index = Random.Range (0, traps.Length);
 
-		TrapController newTrap =  Instantiate(traps[index]) as TrapController;
+		TrapController newTrap =  Instantiate(traps[index]);
 
 		// HighestTrap must reference a trap before the first call. New traps stack 7 units above
 		// it.
@@ -77,7 +77,7 @@ public class TrapCreator : MonoBehaviour {
 	{
 		if(PlayerController.instance.isShield_bubble)return;
 		
-		Transform newShield = Instantiate (shield_bubble) as Transform;
+		Transform newShield = Instantiate (shield_bubble);
 
 		newShield.position = PlayerController.instance.transform.position + Vector3.up * distance;
 	}
@@ -86,7 +86,7 @@ public class TrapCreator : MonoBehaviour {
 	{
 		if (fishs.Length > 0) {
 		
-			Transform newFish = Instantiate (fishs [Random.Range (0, fishs.Length)]) as Transform;
+			Transform newFish = Instantiate (fishs [Random.Range (0, fishs.Length)]);
 
 			newFish.position = new Vector3(newFish.position.x,(PlayerController.instance.transform.position + Vector3.up * 7f).y, newFish.position.z);
 				}
@@ -102,7 +102,7 @@ public class TrapCreator : MonoBehaviour {
 		
 		int index = Random.Range (0, bubleObjs.Length);
 		
-		Transform newBuble = Instantiate (bubleObjs [index]) as Transform;
+		Transform newBuble = Instantiate (bubleObjs [index]);
 		
 		newBuble.position = positionCreateBubble;
 	}
