@@ -65,7 +65,7 @@ public class PlayerController : MonoBehaviour {
 			{
 				if (!isShieldBeginStoped)
 				{
-				playerRigidbody.velocity = Vector2.up*force * 2.5f;
+				playerRigidbody.velocity = Vector2.up*force * forceWhenShield;
 				}
 			}
 
