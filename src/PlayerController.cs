@@ -283,13 +283,13 @@ public class PlayerController : MonoBehaviour {
 		// taps return to normal force and Update stops forcing velocity. Hammers are still hidden
 		// until the end, because isShield_bubble stays true.
 		time = 3;
-		bool tt = false;
+		bool isShow = false;
 		float delta = 0.25f;
 		while(time > 0)
 		{
 			time -= delta;
-			shield_bubble.gameObject.SetActive(tt);
-			tt = !tt;
+			shield_bubble.gameObject.SetActive(isShow);
+			isShow = !isShow;
 
 			if(time <2 )
 			{

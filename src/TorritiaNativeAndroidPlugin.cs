@@ -318,14 +318,14 @@ public class TorritiaNativeAndroidPlugin : MonoBehaviour {
 	
 	public void ShareFacebook(string url)
 	{
-		string specialString = "Big Hero Up" ;
+		string caption = "Big Hero Up" ;
 		
 		string message = "Phew! Check out my score! " + GameManager.instance.GetHighScore() + " Times Up, awesome! #Big #Heo #up " + url;
 		
 		TakeScreenShoot ();
 	
 		if (isTakedScreenShoot) 
-			AndroidSocialGate.StartShareIntent (specialString, message, screenShoot, "facebook.katana");
+			AndroidSocialGate.StartShareIntent (caption, message, screenShoot, "facebook.katana");
         
         SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent(ShareAppEventName + "ShareFB", "ShareFB", ShareAppEventName + "Share ShareFB");
     }
